@@ -4,13 +4,6 @@ using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
 
-public enum GameState {
-	Begin,
-	Play,
-	Pause,
-	GameOver
-}
-
 /// <summary>
 /// Central game state and turn flow; other components reach it through the static Ins set in Awake,
 /// so only one instance may exist in a scene.

@@ -15,6 +15,7 @@ public class ItemCounter : MonoBehaviour {
 	}
 
 	public void Refresh() {
+		label.text = PlayerPrefs.GetInt(itemID).ToString();
 	}
 	/// <summary>
 	/// Refreshes every active ItemCounter and ItemMask. FindObjectsOfType skips inactive objects.

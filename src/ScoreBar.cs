@@ -21,6 +21,7 @@ public class ScoreBar : MonoBehaviour {
     }
 
     void Update() {
+        target = GameManager.Ins.GetScore();
         // Eases toward target by a third of the remaining gap per second, rounded up to a whole
         // score.
         current = Mathf.CeilToInt(Mathf.MoveTowards(current, target, Time.deltaTime * (target - current) / 3f));
