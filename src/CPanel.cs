@@ -11,7 +11,7 @@ public class CPanel : MonoBehaviour {
 	public static int uiAnimation;
 
 	public string page;
-	[SerializeField] private float duration = .3f;
+	[SerializeField] private float duration = .15f;
 
 	public void SetVisible(bool visible) {
 		if (gameObject.activeSelf == visible) {

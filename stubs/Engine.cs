@@ -46,7 +46,7 @@ namespace UnityEngine {
 
 	public class GameObject : Object {
 		internal readonly List<Component> components = new List<Component>();
-		internal bool activeInHierarchy;
+		public bool activeInHierarchy { get; private set; }
 		public bool activeSelf { get; private set; }
 		public Transform transform { get; private set; }
 		public GameObject gameObject => this;
@@ -117,28 +117,37 @@ namespace UnityEngine {
 		}
 
 		/// <summary>
-		/// Recomputes whether the object is active in the hierarchy and runs Awake, OnEnable and
-		/// OnDisable on the changes, then does the same for the children.
+		/// Recomputes whether the object and its children are active in the hierarchy, then runs
+		/// Awake, OnEnable and OnDisable on the scripts whose state changed.
 		/// </summary>
 		internal void Refresh() {
+			var changed = new List<(GameObject, bool)>();
+			Mark(changed);
+			foreach (var (o, now) in changed) {
+				foreach (var b in o.components.OfType<MonoBehaviour>().ToList()) {
+					if (o.activeInHierarchy != now) {
+						break;
+					}
+					if (now) {
+						b.Activate(o);
+					} else if (b.enabled) {
+						b.enabled = false;
+						Engine.Stop(b);
+						b.Call("OnDisable");
+					}
+				}
+			}
+		}
+
+		void Mark(List<(GameObject, bool)> changed) {
 			var now = activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 			if (now == activeInHierarchy) {
 				return;
 			}
 			activeInHierarchy = now;
-			foreach (var b in components.OfType<MonoBehaviour>().ToList()) {
-				if (activeInHierarchy != now) {
-					break;
-				}
-				if (now) {
-					b.Activate(this);
-				} else {
-					Engine.Stop(b);
-					b.Call("OnDisable");
-				}
-			}
-			foreach (Transform child in transform.children.ToList()) {
-				child.gameObject.Refresh();
+			changed.Add((this, now));
+			foreach (Transform child in transform) {
+				child.gameObject.Mark(changed);
 			}
 		}
 
@@ -213,6 +222,7 @@ namespace UnityEngine {
 	public class MonoBehaviour : Behaviour {
 		internal bool awoken;
 		internal bool started;
+		internal bool enabled;
 
 		public static void print(object message) {
 			Debug.Log(message);
@@ -220,7 +230,7 @@ namespace UnityEngine {
 
 		internal override Component Clone() {
 			var clone = (MonoBehaviour) base.Clone();
-			clone.awoken = clone.started = false;
+			clone.awoken = clone.started = clone.enabled = false;
 			return clone;
 		}
 
@@ -229,7 +239,8 @@ namespace UnityEngine {
 				awoken = true;
 				Call("Awake");
 			}
-			if (owner.activeInHierarchy) {
+			if (owner.activeInHierarchy && !enabled) {
+				enabled = true;
 				Call("OnEnable");
 			}
 		}
