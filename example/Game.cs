@@ -228,7 +228,10 @@ public class Game {
 		var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		var buttons = new Dictionary<string, Button> { { "start", play }, { "pause", pause }, { "restart", restart }, { "rate", rate }, { "share", share }, { "more", more } };
 		if (words.Length == 1 && buttons.ContainsKey(words[0])) {
-			buttons[words[0]].onClick.Invoke();
+			// Only a button on the screen can be clicked.
+			if (buttons[words[0]].gameObject.activeInHierarchy) {
+				buttons[words[0]].onClick.Invoke();
+			}
 			Run(.2f);
 		} else if (words.Length == 4 && words[0] == "drag" && int.TryParse(words[1], out var s) && s >= 1 && s <= 3
 			&& int.TryParse(words[2], out var x) && int.TryParse(words[3], out var y)) {

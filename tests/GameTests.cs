@@ -1,0 +1,293 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The game keeps static state (GameManager.Ins, GridManager.Tiles, LevelButton.all).
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Drives the example's scene with its own commands and reads what it prints.
+/// </summary>
+public class GameTests : IDisposable {
+	readonly StringWriter output = new StringWriter();
+	readonly string prefs = Path.GetTempFileName();
+	Game game;
+
+	public GameTests() {
+		Console.SetOut(output);
+	}
+
+	public void Dispose() {
+		File.Delete(prefs);
+	}
+
+	/// <summary>
+	/// Starts the program with these saved values and, with a seed, known pieces.
+	/// </summary>
+	Game Load(string saved = "", int seed = 0) {
+		File.WriteAllText(prefs, saved.Replace(' ', '\n'));
+		PlayerPrefs.path = prefs;
+		game = new Game();
+		UnityEngine.Random.InitState(seed);
+		return game;
+	}
+
+	string Printed(Action action) {
+		output.GetStringBuilder().Clear();
+		action();
+		return output.ToString();
+	}
+
+	string Do(string command) {
+		return Printed(() => game.Command(command));
+	}
+
+	static string Line(string screen, string start) {
+		return screen.Split('\n').First(l => l.StartsWith(start)).TrimEnd();
+	}
+
+	static string Row(string screen, int y) {
+		return Line(screen, y + " ").Substring(2);
+	}
+
+	(int x, int y)[] Cells(int slot) {
+		return game.slots[slot - 1].GetChild(0).Cast<Transform>().Select(c => ((int) c.localPosition.x, (int) c.localPosition.y)).ToArray();
+	}
+
+	static void Fill(Func<int, int, bool> where) {
+		var placed = new Sprite { name = "X" };
+		for (var x = 0; x < GridManager.Width; x++) {
+			for (var y = 0; y < GridManager.Height; y++) {
+				if (where(x, y)) {
+					GridManager.Tiles[x, y].SetImage(placed);
+				}
+			}
+		}
+	}
+
+	/// <summary>
+	/// Two free cells in each row and column, none of them side by side: only a one-cell piece fits.
+	/// </summary>
+	static bool AllButTwoAcross(int x, int y) {
+		return x != y && x != (y + 5) % 10;
+	}
+
+	[Fact]
+	public void StartScreenShowsStartPlaysMenuLogsMainAndHidesPromotions() {
+		var shown = Printed(() => Load());
+		Assert.Contains("page: StartScreen [Start]", game.Screen());
+		Assert.Contains("music: Menu (loop)", shown);
+		Assert.Contains("analytics: screen Main", shown);
+		Assert.Equal(new[] { "MoreGame", "ShareGame", "_RateGame" }, PrintHelper.instance.hidden.OrderBy(n => n, StringComparer.Ordinal));
+	}
+
+	[Fact]
+	public void PlayOpensTheFieldWithScoreZeroAndThreePieces() {
+		Load();
+		var shown = Do("start");
+		Assert.StartsWith("page: Field", shown.Split('\n').First(l => l.StartsWith("page")));
+		Assert.Contains("music: Field (loop)", shown);
+		Assert.Contains("sound: start", shown);
+		Assert.StartsWith("score: 0 ", Line(shown, "score"));
+		foreach (var slot in new[] { 1, 2, 3 }) {
+			Assert.Matches("^slot " + slot + ": [RGBYP] \\(0,0\\)", Line(shown, "slot " + slot));
+		}
+	}
+
+	[Fact]
+	public void HeldPieceShowsItsGhostAndTheLineItWouldFillAndMovingOffRestores() {
+		Load();
+		Do("start");
+		var cells = Cells(1);
+		Fill((x, y) => y == 0 && !cells.Contains((x, 0)));
+		var colour = Line(game.Screen(), "slot 1")[8];
+		var held = game.Hold(1, 0, 0);
+		var row = Row(held, 0);
+		Assert.Equal(10, row.Count(c => char.ToUpper(c) == colour));
+		Assert.Equal(cells.Count(c => c.y == 0), row.Count(c => c == char.ToLower(colour)));
+		Input.mousePosition = game.camera.WorldToScreenPoint(new Vector3(30, 30));
+		game.Run(.1f);
+		Assert.Equal(new string('X', 10 - cells.Count(c => c.y == 0)), Row(game.Screen(), 0).Replace(".", ""));
+	}
+
+	[Fact]
+	public void LegalDropSnapsScoresACellAPointAndLands() {
+		Load();
+		Do("start");
+		var cells = Cells(1);
+		var colour = Line(game.Screen(), "slot 1")[8];
+		var shown = Do("drag 1 3 4");
+		var after = shown.Substring(shown.LastIndexOf("page:"));
+		Assert.Contains("sound: land", shown);
+		Assert.StartsWith("score: " + cells.Length + " ", Line(after, "score"));
+		Assert.All(cells, c => Assert.Equal(colour, Row(after, 4 + c.y)[3 + c.x]));
+		Assert.Equal(cells.Length, Enumerable.Range(0, 10).Sum(y => Row(after, y).Count(ch => ch != '.')));
+		Assert.Equal("slot 1: empty", Line(after, "slot 1"));
+	}
+
+	[Theory]
+	[InlineData(20, 20, false)]
+	[InlineData(0, 0, true)]
+	public void DropOutsideTheBoardOrOnTakenCellsSendsThePieceBack(int x, int y, bool taken) {
+		Load();
+		Do("start");
+		Fill((cx, cy) => taken && cx == 0 && cy == 0);
+		var before = Line(game.Screen(), "slot 1");
+		var after = Do($"drag 1 {x} {y}");
+		after = after.Substring(after.LastIndexOf("page:"));
+		Assert.Equal(before, Line(after, "slot 1"));
+		Assert.StartsWith("score: 0 ", Line(after, "score"));
+		Assert.DoesNotContain("sound: land", after);
+		Assert.Equal(new Vector2(.5f, .5f), (Vector2) game.slots[0].GetChild(0).localScale);
+	}
+
+	[Theory]
+	[InlineData(false, 10)]
+	[InlineData(true, 40)]
+	public void FullLinesClearTogetherAndScoreNSquaredTimesTen(bool column, int lineScore) {
+		Load();
+		Do("start");
+		var cells = Cells(1);
+		Fill((x, y) => (y == 0 || column && x == 0) && !cells.Contains((x, y)));
+		var shown = Do("drag 1 0 0");
+		var after = shown.Substring(shown.LastIndexOf("page:"));
+		Assert.Contains("sound: set", shown);
+		Assert.StartsWith("score: " + (cells.Length + lineScore) + " ", Line(after, "score"));
+		var cleared = column ? 19 : 10;
+		Assert.Contains("bubbles: " + cleared + " ", after);
+		Assert.Equal(new string('*', 10), Row(after, 0));
+		Assert.False(GridManager.Tiles[5, 0].isHaveImage);
+		game.Run(1.5f);
+		Assert.Equal("..........", Row(game.Screen(), 0));
+		Assert.Contains("bubbles: 0 ", game.Screen());
+	}
+
+	[Fact]
+	public void ThreeNewPiecesAppearWhenAllSlotsAreUsed() {
+		Load();
+		Do("start");
+		Do("drag 1 0 0");
+		Do("drag 2 0 3");
+		var shown = Do("drag 3 0 6");
+		var after = shown.Substring(shown.LastIndexOf("page:"));
+		foreach (var slot in new[] { 1, 2, 3 }) {
+			Assert.DoesNotContain("empty", Line(after, "slot " + slot));
+		}
+	}
+
+	[Fact]
+	public void ScoreDigitsFollowTheScoreBestShowsTheSavedBestAndThePanelPulsesOnce() {
+		Load("score=2");
+		var shown = Do("start");
+		Assert.EndsWith("best: 2", Line(shown, "score"));
+		shown = Do("drag 1 0 0");
+		Assert.Contains("(panel scale", Line(shown.Substring(shown.LastIndexOf("page:")), "score"));
+		game.Run(2);
+		Assert.Equal("score: " + GameManager.Ins.GetScore() + "  best: 2", Line(game.Screen(), "score"));
+		shown = Do("drag 2 0 5");
+		Assert.DoesNotContain("panel scale", shown);
+		Load();
+		Assert.EndsWith("best: 0", Line(Do("start"), "score"));
+	}
+
+	[Fact]
+	public void GameOverComesWhenNoPieceLeftFitsSavesTheBestAndReturnsToTheStartPage() {
+		Load(seed: 14);
+		Fill(AllButTwoAcross);
+		var shown = Do("start");
+		Assert.Matches("^slot 1: [RGBYP] \\(0,0\\)$", Line(shown, "slot 1"));
+		Assert.Matches("^slot 2: [rgbyp] ", Line(shown, "slot 2"));
+		Assert.Equal(Line(shown, "slot 2"), Line(game.Hold(2, 0, 0), "slot 2"));
+		game.Release();
+		shown = Do("drag 1 0 0");
+		Assert.Contains("sound: lose", shown);
+		shown = Do("wait .5");
+		Assert.Contains('#', Row(shown, 1));
+		shown += Do("wait 2");
+		Assert.DoesNotContain("sound: lose", shown);
+		Assert.Contains("ad: interstitial asked for", shown);
+		Assert.Contains("music: Menu (loop)", shown);
+		shown = shown.Substring(shown.LastIndexOf("page:"));
+		Assert.Contains("page: StartScreen [GameOver YourScore]", shown);
+		Assert.Contains("your score: 1\n", shown);
+		Assert.Equal("..........", Row(shown, 1));
+		Assert.Equal("slot 1: empty", Line(shown, "slot 1"));
+		Assert.Contains("score=1", File.ReadAllText(prefs));
+		Load(File.ReadAllText(prefs).Trim());
+		Assert.EndsWith("best: 1", Line(Do("start"), "score"));
+	}
+
+	[Theory]
+	[InlineData("", "score=0")]
+	[InlineData("score=5", "score=5")]
+	public void TheBestIsSavedOnlyWhenHigher(string saved, string kept) {
+		Load(saved);
+		Fill((x, y) => true);
+		Assert.Contains("sound: lose", Do("start"));
+		Assert.Equal(kept, File.ReadAllText(prefs).Trim());
+	}
+
+	[Fact]
+	public void PauseSlidesTheButtonsStopsTimeAndBlocksDragsUntilPressedAgain() {
+		Load();
+		Do("start");
+		var shown = Do("pause");
+		Assert.Contains("ad: interstitial asked for", shown);
+		Assert.StartsWith("paused", Line(shown, "pause"));
+		shown = Do("wait 1");
+		Assert.Equal("paused, time stopped; score x 700, best x 1500, pause x 1300", Line(shown, "pause"));
+		var before = Line(shown, "slot 1");
+		Assert.Equal(before, Line(game.Hold(1, 0, 0), "slot 1"));
+		game.Release();
+		Do("pause");
+		shown = Do("wait 1");
+		Assert.Equal("playing; score x 300, best x 700, pause x 900", Line(shown, "playing"));
+		Assert.Equal(1, Time.timeScale);
+	}
+
+	[Fact]
+	public void APausePressDuringTheSlideIsIgnored() {
+		Load();
+		Do("start");
+		game.pause.onClick.Invoke();
+		game.Run(.2f);
+		var shown = Do("pause");
+		Assert.StartsWith("paused", Line(shown, "pause"));
+		Assert.Equal("paused, time stopped; score x 700, best x 1500, pause x 1300", Line(Do("wait 1"), "pause"));
+	}
+
+	[Fact]
+	public void RestartClearsBoardAndSlotsAndStartsAtZero() {
+		Load();
+		Do("start");
+		Do("drag 1 0 0");
+		var shown = Do("restart");
+		Assert.Contains("sound: start", shown);
+		Assert.StartsWith("score: 0 ", Line(shown, "score"));
+		Assert.All(Enumerable.Range(0, 10), y => Assert.Equal("..........", Row(shown, y)));
+		Assert.DoesNotContain("empty", Line(shown, "slot 1"));
+	}
+
+	[Fact]
+	public void RateOpensTheMarketPage() {
+		Load();
+		Assert.Contains("open URL: market://details?id=com.example.game", Do("rate"));
+	}
+
+	[Fact]
+	public void ShareStartsASendIntentWithTheStoreLinkThroughTheChooser() {
+		Load();
+		var shown = Do("share");
+		Assert.Contains("setAction(android.content.Intent.ACTION_SEND)", shown);
+		Assert.Matches("putExtra\\(android.content.Intent.EXTRA_TEXT, http://play.google.com/store/apps/details\\?id=", shown);
+		Assert.Contains("currentActivity.startActivity(android.content.Intent.createChooser())", shown);
+	}
+
+	[Fact]
+	public void MoreGamesAsksTheActivityForItsExitPopup() {
+		Load();
+		Assert.Contains("android: com.unity3d.player.UnityPlayer.currentActivity.exitPopup()", Do("more"));
+	}
+}
