@@ -77,7 +77,7 @@ public class Game {
 		}).ToArray();
 		var bubble = Make("Bubble", prefabs, typeof(AutoDestroy), typeof(Renderer));
 		var particles = bubble.AddComponent<ParticleSystem>();
-		particles.duration = particles.startLifetime = .4f;
+		particles.duration = particles.startLifetime = .3f;
 		var effect = bubble.AddComponent<ParticleEffect>();
 		effect.sortingLayer = "Effects";
 		effect.sortingOrder = 10;
@@ -103,7 +103,7 @@ public class Game {
 		more.onClick.AddListener(more.GetComponent<MoregameController>().UpdateMoregame);
 		var content = Make("Content", Make("Levels", startPage, typeof(RectTransform), typeof(ScrollRect)), typeof(RectTransform));
 		content.GetComponentInParent<ScrollRect>().content = (RectTransform) content.transform;
-		var heartSprites = new[] { "Padlock", "Heart0", "Heart1", "Heart2", "Heart3" }.Select(n => new Sprite { name = n }).ToArray();
+		var heartSprites = new[] { "Padlock", "Heart1", "Heart2", "Heart3" }.Select(n => new Sprite { name = n }).ToArray();
 		levels = Enumerable.Range(0, 3).Select(i => {
 			var level = MakeButton("Level", content, typeof(Image), typeof(LevelButton), typeof(LevelButtonLocker));
 			Make("Label", level.gameObject, typeof(Text));

@@ -290,4 +290,61 @@ public class GameTests : IDisposable {
 		Load();
 		Assert.Contains("android: com.unity3d.player.UnityPlayer.currentActivity.exitPopup()", Do("more"));
 	}
+
+	[Fact]
+	public void LevelButtonsAreNumberedShowPadlockOrHeartAndAClickChoosesTheLevel() {
+		Load("Heart0=2");
+		Assert.Equal("levels: 1 Heart2, 2 Button, 3 Padlock", Line(game.Screen(), "levels"));
+		Do("level 2");
+		Assert.StartsWith("Level 2 ", Line(Do("start"), "Level"));
+	}
+
+	[Fact]
+	public void ALevelClickDuringAPanelTransitionIsIgnored() {
+		Load();
+		Do("level 1");
+		game.play.onClick.Invoke();
+		LevelButton.PlayLevel(2);
+		Assert.Equal(1, LevelProfile.main.level);
+	}
+
+	[Fact]
+	public void TheFieldShowsLevelTargetLevelBestScoreBarAndNotchesAtTheStarScores() {
+		Load("Best_Score_1=77");
+		Do("level 1");
+		Assert.Equal("Level 1  target: 100  level best: 77  bar: 0.00  notches: 90 190 290", Line(Do("start"), "Level"));
+		Do("drag 1 0 0");
+		Assert.Contains("bar: " + (GameManager.Ins.GetScore() / 300f).ToString("0.00"), Line(Do("wait 2"), "Level"));
+	}
+
+	[Theory]
+	[InlineData("Bomb=0", "item: 0, mask shown")]
+	[InlineData("Bomb=3", "item: 3")]
+	public void TheItemCounterShowsTheSavedCountAndItsMaskWhileItIsZero(string saved, string shown) {
+		Load(saved);
+		Assert.Equal(shown, Line(game.Screen(), "item"));
+	}
+
+	[Theory]
+	[InlineData(9, "1.80")]
+	[InlineData(2, "1.00")]
+	public void TheBackgroundScaleFollowsTheCameraAboveItsFloor(float size, string scale) {
+		Load();
+		game.camera.orthographicSize = size;
+		Assert.EndsWith("background scale: " + scale, Line(Do("wait .1"), "bubbles"));
+	}
+
+	[Fact]
+	public void EffectsDrawOnTheirSortingLayerAndAreRecycledAfterTheirLifetime() {
+		Load();
+		Do("start");
+		Fill((x, y) => y == 0 && !Cells(1).Contains((x, y)));
+		Do("drag 1 0 0");
+		var effect = UnityEngine.Object.FindObjectsOfType<ParticleEffect>()[0].GetComponent<Renderer>();
+		Assert.Equal(("Effects", 10), (effect.sortingLayerName, effect.sortingOrder));
+		Assert.Contains("bubbles: 10 ", Do("wait .4"));
+		Assert.Contains("bubbles: 0 ", Do("wait .3"));
+		var background = UnityEngine.Object.FindObjectsOfType<SetSortingLayer>()[0].GetComponent<Renderer>();
+		Assert.Equal(("Background", -1), (background.sortingLayerName, background.sortingOrder));
+	}
 }
