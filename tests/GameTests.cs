@@ -347,4 +347,23 @@ public class GameTests : IDisposable {
 		var background = UnityEngine.Object.FindObjectsOfType<SetSortingLayer>()[0].GetComponent<Renderer>();
 		Assert.Equal(("Background", -1), (background.sortingLayerName, background.sortingOrder));
 	}
+
+	[Fact]
+	public void RefreshAllShowsANewSavedItemCount() {
+		Load("Bomb=0");
+		PlayerPrefs.SetInt("Bomb", 2);
+		ItemCounter.RefreshAll();
+		Assert.Equal("item: 2", Line(game.Screen(), "item"));
+	}
+
+	[Fact]
+	public void OnlyTheLastOpenLevelScrollsIntoView() {
+		Load("Heart0=1");
+		var scroll = game.play.transform.parent.GetComponentInChildren<UnityEngine.UI.ScrollRect>();
+		LevelButton.all[1].ShowItIfItCurrentLevel();
+		Assert.Equal(Vector2.zero, scroll.velocity);
+		LevelButton.all[2].ShowItIfItCurrentLevel();
+		Assert.Equal(Vector2.up * 10f, scroll.velocity);
+		Assert.Equal(UnityEngine.Screen.height / 2, LevelButton.all[2].transform.position.y);
+	}
 }
