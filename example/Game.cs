@@ -258,7 +258,9 @@ public class Game {
 		text.AppendLine("page: " + string.Join(" + ", pages) + (startPage.activeInHierarchy
 			? " [" + string.Join(" ", startChildren.Where(c => c.gameObject.activeSelf).Select(c => c.name)) + "]" : ""));
 		if (startPage.activeInHierarchy) {
-			text.AppendLine("your score: " + Number(startChildren[2]));
+			if (startChildren[2].gameObject.activeInHierarchy) {
+				text.AppendLine("your score: " + Number(startChildren[2]));
+			}
 			text.AppendLine("levels: " + string.Join(", ", levels.Select(l => l.GetComponentInChildren<Text>().text + " " + l.GetComponent<Image>().sprite?.name)));
 			text.AppendLine("item: " + item.GetComponent<Text>().text + (item.transform.GetChild(0).GetChild(0).gameObject.activeSelf ? ", mask shown" : ""));
 		}
