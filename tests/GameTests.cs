@@ -44,6 +44,13 @@ public class GameTests : IDisposable {
 		return Printed(() => game.Command(command));
 	}
 
+	/// <summary>
+	/// The last screen in what a command printed.
+	/// </summary>
+	static string LastScreen(string printed) {
+		return printed.Substring(printed.LastIndexOf("page:"));
+	}
+
 	static string Line(string screen, string start) {
 		return screen.Split('\n').First(l => l.StartsWith(start)).TrimEnd();
 	}
@@ -119,7 +126,7 @@ public class GameTests : IDisposable {
 		var cells = Cells(1);
 		var colour = Line(game.Screen(), "slot 1")[8];
 		var shown = Do("drag 1 3 4");
-		var after = shown.Substring(shown.LastIndexOf("page:"));
+		var after = LastScreen(shown);
 		Assert.Contains("sound: land", shown);
 		Assert.StartsWith("score: " + cells.Length + " ", Line(after, "score"));
 		Assert.All(cells, c => Assert.Equal(colour, Row(after, 4 + c.y)[3 + c.x]));
@@ -136,7 +143,7 @@ public class GameTests : IDisposable {
 		Fill((cx, cy) => taken && cx == 0 && cy == 0);
 		var before = Line(game.Screen(), "slot 1");
 		var after = Do($"drag 1 {x} {y}");
-		after = after.Substring(after.LastIndexOf("page:"));
+		after = LastScreen(after);
 		Assert.Equal(before, Line(after, "slot 1"));
 		Assert.StartsWith("score: 0 ", Line(after, "score"));
 		Assert.DoesNotContain("sound: land", after);
@@ -152,7 +159,7 @@ public class GameTests : IDisposable {
 		var cells = Cells(1);
 		Fill((x, y) => (y == 0 || column && x == 0) && !cells.Contains((x, y)));
 		var shown = Do("drag 1 0 0");
-		var after = shown.Substring(shown.LastIndexOf("page:"));
+		var after = LastScreen(shown);
 		Assert.Contains("sound: set", shown);
 		Assert.StartsWith("score: " + (cells.Length + lineScore) + " ", Line(after, "score"));
 		var cleared = column ? 19 : 10;
@@ -171,7 +178,7 @@ public class GameTests : IDisposable {
 		Do("drag 1 0 0");
 		Do("drag 2 0 3");
 		var shown = Do("drag 3 0 6");
-		var after = shown.Substring(shown.LastIndexOf("page:"));
+		var after = LastScreen(shown);
 		foreach (var slot in new[] { 1, 2, 3 }) {
 			Assert.DoesNotContain("empty", Line(after, "slot " + slot));
 		}
@@ -183,7 +190,7 @@ public class GameTests : IDisposable {
 		var shown = Do("start");
 		Assert.EndsWith("best: 2", Line(shown, "score"));
 		shown = Do("drag 1 0 0");
-		Assert.Contains("(panel scale", Line(shown.Substring(shown.LastIndexOf("page:")), "score"));
+		Assert.Contains("(panel scale", Line(LastScreen(shown), "score"));
 		game.Run(2);
 		Assert.Equal("score: " + GameManager.Ins.GetScore() + "  best: 2", Line(game.Screen(), "score"));
 		shown = Do("drag 2 0 5");
@@ -209,7 +216,7 @@ public class GameTests : IDisposable {
 		Assert.DoesNotContain("sound: lose", shown);
 		Assert.Contains("ad: interstitial asked for", shown);
 		Assert.Contains("music: Menu (loop)", shown);
-		shown = shown.Substring(shown.LastIndexOf("page:"));
+		shown = LastScreen(shown);
 		Assert.Contains("page: StartScreen [GameOver YourScore]", shown);
 		Assert.Contains("your score: 1\n", shown);
 		Assert.Equal("..........", Row(shown, 1));
