@@ -43,7 +43,6 @@ public class Game {
 	public Game() {
 		Engine.Reset();
 		CPanel.uiAnimation = 0;
-		LevelButton.all.Clear();
 		var scene = Make("Scene", null);
 		scene.SetActive(false);
 		var prefabs = Make("Prefabs", null);
@@ -99,6 +98,7 @@ public class Game {
 		rate = MakeButton("Rate", startPage, typeof(RateButton));
 		Set(rate.GetComponent<RateButton>(), ("PackageID", "com.example.game"));
 		share = MakeButton("Share", startPage, typeof(Share));
+		Set(share.GetComponent<Share>(), ("PackageName", "com.example.game"));
 		more = MakeButton("More", startPage, typeof(MoregameController));
 		more.onClick.AddListener(more.GetComponent<MoregameController>().UpdateMoregame);
 		var content = Make("Content", Make("Levels", startPage, typeof(RectTransform), typeof(ScrollRect)), typeof(RectTransform));

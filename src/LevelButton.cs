@@ -20,8 +20,8 @@ public class LevelButton : MonoBehaviour {
 
 	private Image MyImage;
     /// <summary>
-    /// Keyed by level number. Add throws on a duplicate number, and because the dictionary is
-    /// static, entries outlive this button.
+    /// Keyed by level number. The dictionary is static, so a button of a scene loaded again
+    /// takes the place of the one before it.
     /// </summary>
     public static Dictionary<int, LevelButton> all = new Dictionary<int, LevelButton>();
     public static void PlayLevel(int i) {
@@ -37,7 +37,7 @@ public class LevelButton : MonoBehaviour {
 		// renumbers the levels.
 		profile.level=GetNumber();
         // Register the level number with the button. 
-        all.Add(profile.level, this);
+        all[profile.level] = this;
 
         if (button != null) {
             button.onClick.AddListener(() => OnClick());

@@ -22,10 +22,11 @@ public class ScoreBar : MonoBehaviour {
 
     void Update() {
         target = GameManager.Ins.GetScore();
-        // Eases toward target by a third of the remaining gap per second, rounded up to a whole
-        // score.
-        current = Mathf.CeilToInt(Mathf.MoveTowards(current, target, Time.deltaTime * (target - current) / 3f));
-        slider.value = current / max;
+        // Eases up toward target by a third of the remaining gap per second, rounded up to a whole
+        // score; a lower target, as after a restart, is taken at once.
+        current = target < current ? target : Mathf.CeilToInt(Mathf.MoveTowards(current, target, Time.deltaTime * (target - current) / 3f));
+        // Empty while no level sets max.
+        slider.value = max > 0 ? current / max : 0;
     }
 
 

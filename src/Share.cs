@@ -15,7 +15,7 @@ public class Share : MonoBehaviour {
 		AndroidJavaClass intentClass = new AndroidJavaClass("android.content.Intent");
 		AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent");  
 		intentObject.Call<AndroidJavaObject>("setAction", intentClass.GetStatic<string>("ACTION_SEND")); 
-		intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), "http://play.google.com/store/apps/details?id=" + "com.cyberia.iceblockpuzzle");
+		intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), "http://play.google.com/store/apps/details?id=" + PackageName);
 		intentObject.Call<AndroidJavaObject>("setType", "text/plain");  
 
 		AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");  

@@ -75,8 +75,11 @@ public class Tile : MonoBehaviour {
 		// Alpha is restored after the fade so the cell shows the next sprite opaque.
 		clr.a = 1;
 		mySpr.color = clr;
-		mySpr.sprite = null;
-		CurrentSpr = null;
+		// A block placed on the cell while it faded stays.
+		if (!isHaveImage) {
+			mySpr.sprite = null;
+			CurrentSpr = null;
+		}
 		gray._EffectAmount = 0;
 	}
 

@@ -48,15 +48,14 @@ public class TileSet : MonoBehaviour {
 
 		if (!isAbleSet()) {
 			GridManager.ClearGhost();
-			if (!isSet) {
+			if (GameManager.Ins.ClearCheckFull != null && !isSet) {
 				GameManager.Ins.ClearCheckFull();
 			}
 			return;
 		}
 
 		GridManager.ClearGhost();
-		// The delegate is null when no Tile has subscribed; the branch above invokes it without
-		// this check.
+		// The delegate is null when no Tile has subscribed.
 		if (GameManager.Ins.ClearCheckFull != null && !isSet) {
 			GameManager.Ins.ClearCheckFull();
 		}

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The game keeps static state (GameManager.Ins, GridManager.Tiles, LevelButton.all).
+// The game keeps static state (GameManager.Ins, GridManager.Tiles, LevelButton.all, LevelProfile.main).
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
@@ -29,6 +29,7 @@ public class GameTests : IDisposable {
 	Game Load(string saved = "", int seed = 0) {
 		File.WriteAllText(prefs, saved.Replace(' ', '\n'));
 		PlayerPrefs.path = prefs;
+		LevelProfile.main = null;
 		game = new Game();
 		UnityEngine.Random.InitState(seed);
 		return game;
@@ -166,8 +167,12 @@ public class GameTests : IDisposable {
 		Assert.Contains("bubbles: " + cleared + " ", after);
 		Assert.Equal(new string('*', 10), Row(after, 0));
 		Assert.False(GridManager.Tiles[5, 0].isHaveImage);
+		// A piece dropped on the fading row stays there after the fade.
+		var colour = Line(after, "slot 2")[8];
+		Do("drag 2 5 0");
 		game.Run(1.5f);
-		Assert.Equal("..........", Row(game.Screen(), 0));
+		Assert.Equal(".....", Row(game.Screen(), 0).Substring(0, 5));
+		Assert.Equal(colour, Row(game.Screen(), 0)[5]);
 		Assert.Contains("bubbles: 0 ", game.Screen());
 	}
 
@@ -301,6 +306,8 @@ public class GameTests : IDisposable {
 	[Fact]
 	public void LevelButtonsAreNumberedShowPadlockOrHeartAndAClickChoosesTheLevel() {
 		Load("Heart0=2");
+		// The scene loaded a second time.
+		Load("Heart0=2");
 		Assert.Equal("levels: 1 Heart2, 2 Button, 3 Padlock", Line(game.Screen(), "levels"));
 		Do("level 2");
 		Assert.StartsWith("Level 2 ", Line(Do("start"), "Level"));
@@ -322,6 +329,15 @@ public class GameTests : IDisposable {
 		Assert.Equal("Level 1  target: 100  level best: 77  bar: 0.00  notches: 90 190 290", Line(Do("start"), "Level"));
 		Do("drag 1 0 0");
 		Assert.Contains("bar: " + (GameManager.Ins.GetScore() / 300f).ToString("0.00"), Line(Do("wait 2"), "Level"));
+		Do("restart");
+		Assert.Contains("bar: 0.00", Line(Do("wait 2"), "Level"));
+	}
+
+	[Fact]
+	public void TheScoreBarStaysEmptyWithNoLevel() {
+		Load();
+		Do("start");
+		Assert.Contains("bar: 0.00 ", LastScreen(Do("drag 1 0 0")));
 	}
 
 	[Theory]
