@@ -95,7 +95,7 @@ public class GameTests : IDisposable {
 	public void PlayOpensTheFieldWithScoreZeroAndThreePieces() {
 		Load();
 		var shown = Do("start");
-		Assert.StartsWith("page: Field", shown.Split('\n').First(l => l.StartsWith("page")));
+		Assert.StartsWith("page: Field", Line(shown, "page"));
 		Assert.Contains("music: Field (loop)", shown);
 		Assert.Contains("sound: start", shown);
 		Assert.StartsWith("score: 0 ", Line(shown, "score"));
