@@ -47,9 +47,9 @@ public class SetSortingLayer : MonoBehaviour {
                 {
 					// A TrailRenderer is a Renderer, so the sorting properties set here apply to
 					// the trail.
-					var children = GetComponent<TrailRenderer>() as UnityEngine.Renderer;
-					children.sortingLayerName = sortingLayerName;
-					children.sortingOrder = sortingOrder;
+					var trail = GetComponent<TrailRenderer>();
+					trail.sortingLayerName = sortingLayerName;
+					trail.sortingOrder = sortingOrder;
 					break;
 				}
 		}
