@@ -27,15 +27,15 @@ public class ScoreCounter : MonoBehaviour {
 	/// </summary>
 	void ShowNumber()
 	{
-		string highscore = GameManager.Ins.GetScore().ToString();
-		if (highscore.Length <= transform.childCount)
+		string score = GameManager.Ins.GetScore().ToString();
+		if (score.Length <= transform.childCount)
 		{
-			for (int i = 0; i < highscore.Length; i++)
+			for (int i = 0; i < score.Length; i++)
 			{
 				transform.GetChild(i).GetComponent<Image>().color = new Color(1f, 1f, 1f, 1f);
-				transform.GetChild(i).GetComponent<Image>().sprite = GameManager.Ins.GetNumberspr(int.Parse(highscore[i].ToString()));
+				transform.GetChild(i).GetComponent<Image>().sprite = GameManager.Ins.GetNumberspr(int.Parse(score[i].ToString()));
 			}
-			for (int i = highscore.Length; i < transform.childCount; i++)
+			for (int i = score.Length; i < transform.childCount; i++)
 			{
 				transform.GetChild(i).GetComponent<Image>().color = new Color(0f, 0f, 0f, 0f);
 			}
@@ -45,7 +45,7 @@ public class ScoreCounter : MonoBehaviour {
 			for (int i = 0; i < transform.childCount; i++)
 			{
 				transform.GetChild(i).GetComponent<Image>().color = new Color(1f, 1f, 1f, 1f);
-				transform.GetChild(i).GetComponent<Image>().sprite = GameManager.Ins.GetNumberspr(int.Parse(highscore[i].ToString()));
+				transform.GetChild(i).GetComponent<Image>().sprite = GameManager.Ins.GetNumberspr(int.Parse(score[i].ToString()));
 			}
 		}
 		// Caches the drawn score for the Update check.
