@@ -14,14 +14,14 @@ public class ButtonSpawn : MonoBehaviour{
             return;
         }
 
-        var me = transform.GetChild(0).GetComponent<TileSet>();
-        if (me.isNotAblePos()) {
+        var tileSet = transform.GetChild(0).GetComponent<TileSet>();
+        if (tileSet.isNotAblePos()) {
             return;
         }
 
         // Remembers the slot so a drop on an illegal spot sends the piece back.
-        me.SetParent(transform);
-        GameManager.Ins.StartMovingBlock(me.transform);
+        tileSet.SetParent(transform);
+        GameManager.Ins.StartMovingBlock(tileSet.transform);
        
     }
 
