@@ -109,11 +109,11 @@ public class GameManager : MonoBehaviour {
 		float height = cam.orthographicSize;
 		// Screen pixels per world unit, from the height of the top edge at orthographicSize over
 		// the full view height of 2 * size.
-		float unitsPerPixel = cam.WorldToScreenPoint(new Vector3(0, height, 0)).y / (2f * height);
+		float pixelsPerUnit = cam.WorldToScreenPoint(new Vector3(0, height, 0)).y / (2f * height);
 		Vector2 screenBottomLeft = cam.WorldToScreenPoint(Vector2.zero);
 		Vector2 recPos = cam.WorldToScreenPoint(rec.transform.position);
 		Vector2 vect = recPos - screenBottomLeft;
-		return vect / unitsPerPixel;
+		return vect / pixelsPerUnit;
 	}
 
 	public Color GetAbleClr() {
