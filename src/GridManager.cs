@@ -9,7 +9,7 @@ public class GridManager : MonoBehaviour {
 	public static int Height = 10;
 	public static Tile[,] Tiles = new Tile[Width, Height];
 	public static bool isDrawed = false;
-    private int score;
+    private int lineCount;
     public GoogleAnalyticsV4 googleAnanytics;
 	[SerializeField] private GameObject TileObj;
 	[SerializeField] private Transform RootTile;
@@ -86,7 +86,7 @@ public class GridManager : MonoBehaviour {
 
 		// Counts lines cleared this check; a cell in both a full row and a full column is cleared
 		// once.
-		score++;
+		lineCount++;
 	}
 
 	private void CheckFullRow(int i, Sprite spr) {
@@ -119,7 +119,7 @@ public class GridManager : MonoBehaviour {
 		for (var y = 0; y < Height; y++) {
 			Tiles[i, y].isAllowToClear = true;
 		}
-        score++;
+        lineCount++;
     }
 
 	/// <summary>
@@ -164,9 +164,9 @@ public class GridManager : MonoBehaviour {
 	}
 
 	private void Clear() {
-		if (score != 0) {
+		if (lineCount != 0) {
 			// Lines cleared together score quadratically: 1 line gives 10, 2 give 40, 3 give 90.
-			GameManager.Ins.AddScore(score * score * 10);
+			GameManager.Ins.AddScore(lineCount * lineCount * 10);
 			AudioAssistant.Shot("set");
 		}
 		for (var i = 0; i < Width; i++) {
@@ -177,6 +177,6 @@ public class GridManager : MonoBehaviour {
 			}
 		}
 
-	    score = 0;
+	    lineCount = 0;
     }
 }
