@@ -90,9 +90,7 @@ public class Tile : MonoBehaviour {
 	}
 
 	private void SpawnScore() {
-		
-		var curPos = transform.position;
-		var scoreObj = GameManager.Ins.GetBubble().Spawn(curPos);
+		GameManager.Ins.GetBubble().Spawn(transform.position);
 	}
 
 	public void SetCheckFullIMG(Sprite spr) {
